@@ -1,0 +1,11 @@
+using UnityEngine;
+public class FunnyInputControl : MonoBehaviour
+{
+	void Update()
+	{
+		if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			Application.Quit();
+		}
+	}
+}
