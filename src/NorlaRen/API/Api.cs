@@ -32,7 +32,7 @@ namespace NorlaRen.API
         private const String FUNNY_IS_CONNECTION = "funny_is_connection";
         private const String FUNNY_IS_NEW_CONTEST = "funny_is_new_contest";
 
-        private Stopwatch stopwatch;
+        private Stopwatch stopwatch = new Stopwatch();
 
         private Api() {}
 
