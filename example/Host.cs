@@ -90,8 +90,9 @@ public class Host
     void Click(String name, String arg)
     {
         String[] parts = name.Split('.');
-        Component script = Scene().SelectMany(o => o.components).First(c => c.GetType().GetMethod(parts.Last()) != null && (parts.Length == 1 || c.GetType().Name == parts[0]));
-        Call(script, script.GetType().GetMethod(parts.Last()), arg);
+        var (script, method) = Scene().SelectMany(o => o.components).Select(c => (c, method: c.GetType().GetMethod(parts.Last())))
+            .First(pair => pair.method != null && (parts.Length == 1 || pair.c.GetType().Name == parts[0]));
+        Call(script, method, arg);
     }
 
     void Add(String script, String setting)
@@ -117,6 +118,10 @@ public class Host
     // A call that the game's own scenes make on Api.Instance.
     void CallApi(String name, String arg)
     {
+        if (game == null || game.gameObject.destroyed)
+        {
+            game = new GameObject("game").AddComponent<MonoBehaviour>();
+        }
         MethodInfo method = typeof(Api).GetMethod(name);
         object value = Call(Api.Instance, method, arg);
         if (method.ReturnType != typeof(void))
@@ -127,10 +132,6 @@ public class Host
 
     object Call(object target, MethodInfo method, String arg)
     {
-        if (game == null || game.gameObject.destroyed)
-        {
-            game = new GameObject("game").AddComponent<MonoBehaviour>();
-        }
         Action<String, String> callback = (error, result) => Print(error != null ? "error: " + error : "result: " + result);
         object[] args = method.GetParameters().Select(p => p.ParameterType == typeof(int) ? Int32.Parse(arg)
             : p.ParameterType == typeof(MonoBehaviour) ? game : p.ParameterType == typeof(Action<String, String>) ? callback : (object)arg).ToArray();
