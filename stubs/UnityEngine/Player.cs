@@ -106,9 +106,10 @@ namespace UnityEngine
     }
 
     // Posts its form at once; the coroutine that yields it resumes on the next frame.
+    // As in Unity, text is empty when nothing came back, and error is null unless the request failed.
     public class WWW
     {
-        public String text;
+        public String text = "";
         public String error;
 
         public WWW(String url, WWWForm form)
