@@ -17,7 +17,7 @@ public class Login : MonoBehaviour {
     {
         string username = usernameField.text.Trim();
         string password = passwordField.text.Trim();
-        if (username.Equals(string.Empty) && password.Equals(string.Empty))
+        if (username.Equals(string.Empty) || password.Equals(string.Empty))
         {
             errorText.text = "Empty fields Username/Password";
             return;

@@ -31,6 +31,17 @@ static class Play
         return lines.Select(host.Run).ToArray().Last();
     }
 
+    // The network drops for the game's requests, and for its connection check too when asked.
+    public static void Disconnect(Boolean connectionCheckToo)
+    {
+        WebProxy nowhere = new WebProxy("127.0.0.1", FreePort());
+        HttpClient.DefaultProxy = nowhere;
+        if (connectionCheckToo)
+        {
+            WebRequest.DefaultWebProxy = nowhere;
+        }
+    }
+
     public static int FreePort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

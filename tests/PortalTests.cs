@@ -18,6 +18,10 @@ public class PortalTests
         Assert.Contains("UserGetName: ann", host.Run("api UserGetName"));
         Assert.Contains("IsNewContest: False", host.Do("scene NorlaRenLoader", "api IsNewContest"));
         Assert.Contains("errorText: Error Register Request", Register(host, "ann@example.org"));
+        Play.Disconnect(false);
+        Assert.Contains("infoText: Error retrieving contest info. You can play only in FreePlay mode", host.Run("scene NorlaRenLoader"));
+        Play.Disconnect(true);
+        Assert.Contains("errorText: Connection Error", host.Run("scene NorlaRenLoader"));
     }
 
     [Fact]
@@ -29,6 +33,8 @@ public class PortalTests
         Assert.Contains("errorText: Error invalid username/password", host.Do("type passwordField wrong", "click LoginHandler"));
         Assert.Contains("infoText: Hi bob! You are playing in Contest Mode!", host.Do("type passwordField pw", "click LoginHandler"));
         Assert.Contains("[menu]", host.Run("click Play"));
+        Play.Disconnect(false);
+        Assert.Contains("errorText: Error Login Request", host.Do("scene NorlaRenLogin", "type usernameField bob@example.org", "type passwordField pw", "click LoginHandler"));
     }
 
     [Fact]
@@ -47,6 +53,8 @@ public class PortalTests
         Assert.Contains("result: Score uploaded", host.Do("api StartGameSession", "api UploadScore 120"));
         Assert.Contains("ContestGetMaxScore: 120", host.Run("api ContestGetMaxScore"));
         Assert.Contains("error: Invalid game session", host.Run("api UploadScore 130"));
+        Play.Disconnect(false);
+        Assert.Contains("error: Error uploading score", host.Do("api StartGameSession", "api UploadScore 140"));
     }
 
     [Fact]

@@ -67,6 +67,10 @@ namespace NorlaRen.API
 
                     RetrieveContestInfo(owner, funny_user_id, callback);
                 }
+                else
+                {
+                    callback("Connection Error", null);
+                }
             }
             else
             {
@@ -266,7 +270,8 @@ namespace NorlaRen.API
 			String contest_title = "FreePlay Mode";
 
 			try {
-				contest_title = PlayerPrefs.GetString (FUNNY_CURRENT_CONTEST_TITLE);
+				String stored_title = PlayerPrefs.GetString (FUNNY_CURRENT_CONTEST_TITLE);
+				contest_title = String.IsNullOrEmpty (stored_title) ? contest_title : stored_title;
 			} catch (PlayerPrefsException exception) {
 				Debug.Log ("Player Prefs Exception: " + exception);
 			}
@@ -416,7 +421,7 @@ namespace NorlaRen.API
 
 			yield return result;
 
-            if (result.text != null)
+            if (result.text != null && String.IsNullOrEmpty(result.error))
             {
                 Debug.Log("[Api.cs] RetrieveContestInfoRequest: No retrieving errors");
 
@@ -488,7 +493,7 @@ namespace NorlaRen.API
 
 			yield return result;
 
-			if (result.text != null && result.error != String.Empty) {
+			if (result.text != null && String.IsNullOrEmpty(result.error)) {
 
 				if(!result.text.Contains("error")) {
 
@@ -506,6 +511,7 @@ namespace NorlaRen.API
 					catch (Exception exception) 
 					{
 						Debug.Log (exception);
+						callback("Error Login Request", null);
 					}
 				} else {
 					callback("Error invalid username/password", null);
@@ -524,7 +530,7 @@ namespace NorlaRen.API
 
 			yield return result;
 
-			if (result.text != null && result.error != String.Empty) {
+			if (result.text != null && String.IsNullOrEmpty(result.error)) {
 
 				if (!result.text.Contains ("error"))
 				{
@@ -544,7 +550,7 @@ namespace NorlaRen.API
 					Debug.Log ("[Api.cs] RegisterRequest: Error Register Request: " + result.text);
 				}
 			} else {
-				callback(null, null);
+				callback("Error Register Request", null);
 			}
 
 			Debug.Log ("[Api.cs] RegisterRequest: Exit procedure");
@@ -556,7 +562,7 @@ namespace NorlaRen.API
 
 			yield return result;
 
-			if (result.text != null && result.error != String.Empty) {
+			if (result.text != null && String.IsNullOrEmpty(result.error)) {
 
 				if (result.text.Contains ("error")) {
 					callback(result.text, null);
