@@ -61,7 +61,7 @@ namespace NorlaRen.API
 
                 Debug.Log("[Api.cs] InitControl: User is logged in");
 
-                if (IsConnection())
+                if (CheckConnection())
                 {
                     Debug.Log("[Api.cs] InitControl: Is connection");
 
@@ -169,7 +169,7 @@ namespace NorlaRen.API
 
         public void RegisterUser(MonoBehaviour owner, String email, String password, Action<String, String> callback)
 		{
-			if (IsConnection ()) {
+			if (CheckConnection ()) {
 				WWWForm form = new WWWForm ();
 
 				form.AddField ("email", email);
@@ -187,7 +187,7 @@ namespace NorlaRen.API
         
         public void LoginUser(MonoBehaviour owner, String email, String password, Action<String, String> callback)
 		{
-			if (IsConnection()) {
+			if (CheckConnection()) {
 				WWWForm form = new WWWForm ();
 
 				form.AddField ("email", email);
@@ -346,7 +346,7 @@ namespace NorlaRen.API
             return isFreePlayMode;
         }
 
-        private Boolean IsConnection()
+        private Boolean CheckConnection()
         {
             Debug.Log("[Api.cs] CheckConnection: Enter procedure");
 
