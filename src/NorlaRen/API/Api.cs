@@ -315,9 +315,7 @@ namespace NorlaRen.API
 			Boolean isNewContest = false;
 
 			try {
-				String isNewContestStr = GetNewContest ().ToString ();
-
-				if(isNewContestStr.Equals("1"))
+				if(GetNewContest () == 1)
 				{
 					isNewContest = true;
 				}
